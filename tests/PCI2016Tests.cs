@@ -1,0 +1,36 @@
+using PCI2016_NET;
+using Xunit;
+
+public class PCI2016Tests
+{
+    readonly PCI2016 board = PCI2016.OpenBoard(0);
+
+    [Fact]
+    public void OpensBoardsAndReportsErrors()
+    {
+        Assert.Equal(1, PCI2016.GetBoardCount());
+        Assert.Null(PCI2016.OpenBoard(1));
+        board.SetDigitalOutputMemoryOff();
+        Assert.NotEqual(0, board.Set1DigitalOutputOff(0));
+        Assert.Equal("digital output memory is off", board.GetLastError());
+    }
+
+    [Fact]
+    public void SwitchesOutputsAsTheOutputMemoryAllows()
+    {
+        board.SetDigitalOutputMemoryOff();
+        board.Set16DigitalOutputsOn(0x00F0);
+        board.Set1DigitalOutputOn(1);
+        board.Get16DigitalOutputsStatus(out ushort outputs);
+        Assert.Equal(0x0002, outputs);
+
+        board.SetDigitalOutputMemoryOn();
+        board.Set16DigitalOutputsOn(0x00F0);
+        board.Set1DigitalOutputOff(1);
+        board.Set16DigitalOutputsOff(0x0010);
+        board.Get16DigitalOutputsStatus(out outputs);
+        board.Get1DigitalOutputStatus(5, out byte output5);
+        Assert.Equal(0x00E0, outputs);
+        Assert.Equal(1, output5);
+    }
+}
