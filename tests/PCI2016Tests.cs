@@ -1,3 +1,4 @@
+using System.Threading;
 using PCI2016_NET;
 using Xunit;
 
@@ -32,5 +33,26 @@ public class PCI2016Tests
         board.Get1DigitalOutputStatus(5, out byte output5);
         Assert.Equal(0x00E0, outputs);
         Assert.Equal(1, output5);
+    }
+
+    [Fact]
+    public void WatchdogKeptAliveByTriggersRunsOutWhenLeftAlone()
+    {
+        byte status = 1;
+        board.SetDigitalOutputMemoryOn();
+        board.Set16DigitalOutputsOn(0x0003);
+        Assert.Equal(0, board.InitAndStartWatchdog(500));
+        for (int i = 0; i < 6; i++)
+        {
+            Thread.Sleep(100);
+            Assert.Equal(0, board.TriggerWatchdog());
+        }
+        board.ReadWatchdogStatus(out status);
+        Assert.Equal(0, status);
+
+        Assert.True(Wait.Until(() => board.ReadWatchdogStatus(out status) == 0 && status == 1));
+        board.Get16DigitalOutputsStatus(out ushort outputs);
+        Assert.Equal(0, outputs);
+        Assert.Equal(0, board.StopAndReleaseWatchdog());
     }
 }

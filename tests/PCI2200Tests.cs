@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using PCI2200_NET;
 using Xunit;
 
@@ -10,7 +12,10 @@ public class PCI2200Tests
     {
         Assert.Equal(1, PCI2200.GetBoardNumber());
         Assert.NotNull(board);
-        Assert.Null(PCI2200.OpenBoard(-1));
+        var console = new StringWriter();
+        Console.SetOut(console);
+        Assert.Null(PCI2200.OpenBoard(1));
+        Assert.Equal("index not valid", console.ToString().Trim());
     }
 
     [Fact]
@@ -36,5 +41,44 @@ public class PCI2200Tests
         board.Get1DigitalOutputsStatus(9, ref output9);
         Assert.Equal(0x0200, outputs);
         Assert.Equal(1, output9);
+    }
+
+    [Fact]
+    public void ReadsInputsFromTheInputFile()
+    {
+        string inputs = Path.GetTempFileName();
+        File.WriteAllText(inputs, "0x00A6");
+        Environment.SetEnvironmentVariable("PCI2200_INPUTS", inputs);
+        byte input1 = 0, port1 = 0;
+        ushort all = 0;
+        board.Read1DigitalInput(1, ref input1);
+        board.Read4DigitalInputs(1, ref port1);
+        board.Read8DigitalInputs(ref all);
+        Assert.Equal(1, input1);
+        Assert.Equal(0x0A, port1);
+        Assert.Equal(0x00A6, all);
+        Assert.NotEqual(0, board.Read1DigitalInput(8, ref input1));
+    }
+
+    [Fact]
+    public void WatchdogRunsOutOnItsNewValue()
+    {
+        byte status = 1;
+        board.SetDigitalOutputMemoryOn();
+        board.Set16DigitalOutputsOn(0x0FF0);
+        Assert.Equal(0, board.InitAndStartWatchdog(60000));
+        Assert.NotEqual(0, board.WatchdogSetValue(-1));
+        Assert.Equal(0, board.WatchdogSetValue(20));
+        board.ReadWatchdogStatus(ref status);
+        Assert.Equal(0, status);
+
+        Assert.Equal(0, board.TriggerWatchdog());
+        Assert.True(Wait.Until(() => board.ReadWatchdogStatus(ref status) == 0 && status == 1));
+        ushort outputs = 1;
+        board.Get16DigitalOutputsStatus(ref outputs);
+        Assert.Equal(0, outputs);
+        Assert.NotEqual(0, board.TriggerWatchdog());
+        Assert.Equal(0, board.StopAndReleaseWatchdog());
+        Assert.NotEqual(0, board.StopAndReleaseWatchdog());
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using PCIe2200_NET;
 using Xunit;
 
@@ -53,5 +54,51 @@ public class PCIe2200Tests
         Assert.NotEqual(0, board.Set16DigitalOutputsOff(0x0004));
         Assert.Equal(0x0004, Outputs());
         Assert.NotEqual(0, board.Set4DigitalOutputsOn(4, 0x1));
+    }
+
+    [Fact]
+    public void ReadsInputsFromTheInputFile()
+    {
+        string inputs = Path.GetTempFileName();
+        File.WriteAllText(inputs, "0xA5C3");
+        Environment.SetEnvironmentVariable("PCIE2200_INPUTS", inputs);
+        board.Read1DigitalInput(15, out byte input15);
+        board.Read4DigitalInputs(3, out byte port3);
+        board.Read8DigitalInputs(0, out byte port0);
+        board.Read16DigitalInputs(out ushort all);
+        Assert.Equal(1, input15);
+        Assert.Equal(0x0A, port3);
+        Assert.Equal(0xC3, port0);
+        Assert.Equal(0xA5C3, all);
+        Assert.NotEqual(0, board.Read8DigitalInputs(2, out port0));
+
+        File.Delete(inputs);
+        board.Read16DigitalInputs(out all);
+        Assert.Equal(0, all);
+    }
+
+    [Fact]
+    public void WatchdogKeptAliveByTriggersRunsOutWhenLeftAlone()
+    {
+        board.SetAllDigitalOutputs(0xFFFF);
+        Assert.NotEqual(0, board.InitAndStartWatchdog(3, 100, 0));
+        Assert.Equal(0, board.InitAndStartWatchdog(1, 500, 0));
+        for (int i = 0; i < 6; i++)
+        {
+            Thread.Sleep(100);
+            Assert.Equal(0, board.TriggerWatchdog());
+        }
+        board.ReadWatchdogStatus(out byte status, out byte trigger, out ushort left);
+        board.ReadWatchdogValue(out ushort value);
+        Assert.Equal(0, status);
+        Assert.Equal(1, trigger);
+        Assert.InRange(left, 1, 500);
+        Assert.InRange(value, 1, left);
+
+        Assert.True(Wait.Until(() => board.ReadWatchdogStatus(out status, out trigger, out left) == 0 && status == 1));
+        Assert.Equal(0, trigger);
+        Assert.Equal(0, Outputs());
+        Assert.Equal(0, board.StopAndReleaseWatchdog());
+        Assert.NotEqual(0, board.TriggerWatchdog());
     }
 }

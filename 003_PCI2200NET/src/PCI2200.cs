@@ -100,7 +100,7 @@ namespace PCI2200_NET
                 Console.WriteLine("GetBoardNumber failed");
                 return null;
             }
-            if(index < 0 || index > num)
+            if(index < 0 || index >= num)
             {
                 Console.WriteLine("index not valid");
                 return null;
