@@ -55,4 +55,20 @@ public class PCI2016Tests
         Assert.Equal(0, outputs);
         Assert.Equal(0, board.StopAndReleaseWatchdog());
     }
+
+    [Fact]
+    public void WatchdogRunningOutRaisesTheInterruptUntilTheRoutineIsReset()
+    {
+        var raised = new AutoResetEvent(false);
+        board.dummyEventReceived += source => raised.Set();
+        Assert.Equal(0, board.SetBoardIntRoutine());
+        Assert.Equal(0, board.InitAndStartWatchdog(20));
+        Assert.True(raised.WaitOne(5000));
+        board.StopAndReleaseWatchdog();
+
+        Assert.Equal(0, board.ResetBoardIntRoutine());
+        board.InitAndStartWatchdog(20);
+        Assert.False(raised.WaitOne(300));
+        board.StopAndReleaseWatchdog();
+    }
 }

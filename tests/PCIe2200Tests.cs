@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Threading;
 using PCIe2200_NET;
@@ -100,5 +101,63 @@ public class PCIe2200Tests
         Assert.Equal(0, Outputs());
         Assert.Equal(0, board.StopAndReleaseWatchdog());
         Assert.NotEqual(0, board.TriggerWatchdog());
+    }
+
+    [Fact]
+    public void TimerRaisesItsInterruptUntilTheRoutineIsReset()
+    {
+        var masks = new BlockingCollection<uint>();
+        board.TimerEventReceived += (source, e) => masks.Add(e.interruptMask);
+        Assert.NotEqual(0, board.InitAndStartTimer(3, 1, 20, 1));
+        Assert.NotEqual(0, board.ReadTimerValue(2, out ushort value));
+        Assert.Equal(0, board.SetBoardIntRoutine());
+        Assert.Equal(0, board.InitAndStartTimer(2, 1, 20, 1));
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(masks.TryTake(out uint mask, 5000));
+            Assert.Equal(1u << 2, mask);
+        }
+        board.ReadTimerValue(2, out value);
+        Assert.InRange(value, 0, 20);
+        Assert.Equal(0, board.TriggerTimer(2));
+        board.ReadTimerStatus(2, out byte status, out byte trigger, out value);
+        Assert.Equal(1, status);
+        Assert.Equal(1, trigger);
+        board.ReadTimerStatus(2, out status, out trigger, out value);
+        Assert.Equal(0, trigger);
+
+        Assert.Equal(0, board.ResetBoardIntRoutine());
+        while (masks.TryTake(out _)) { }
+        Assert.False(masks.TryTake(out _, 200));
+        Assert.Equal(0, board.StopAndReleaseTimer(2));
+        Assert.NotEqual(0, board.TriggerTimer(2));
+    }
+
+    [Fact]
+    public void InputEventLogicRaisesTheSelectedEdges()
+    {
+        string inputs = Path.GetTempFileName();
+        File.WriteAllText(inputs, "0");
+        Environment.SetEnvironmentVariable("PCIE2200_INPUTS", inputs);
+        var masks = new BlockingCollection<uint>();
+        board.DigitalInputEventLogicEventReceived += (source, e) => masks.Add(e.interruptMask);
+        Assert.Equal(0, board.SetBoardIntRoutine());
+        // Input 3 on its rising edge (first word), input 5 on its falling edge (second word).
+        Assert.Equal(0, board.InitDigitalInputEventLogic(1u << 6, 2u << 10));
+        Assert.Equal(0, board.StartDigitalInputEventLogic());
+
+        File.WriteAllText(inputs, "0x28");
+        Assert.True(masks.TryTake(out uint mask, 5000));
+        Assert.Equal(0x08u, mask);
+        File.WriteAllText(inputs, "0");
+        Assert.True(masks.TryTake(out mask, 5000));
+        Assert.Equal(0x20u, mask);
+
+        Assert.Equal(0, board.ResetBoardIntRoutine());
+        File.WriteAllText(inputs, "0x08");
+        Assert.False(masks.TryTake(out mask, 200));
+        Assert.Equal(0, board.StopDigitalInputEventLogic());
+        Assert.Equal(0, board.ReleaseDigitalInputEventLogic());
+        Assert.NotEqual(0, board.StartDigitalInputEventLogic());
     }
 }
