@@ -17,7 +17,7 @@ static pthread_mutex_t delivering = PTHREAD_MUTEX_INITIALIZER;
 static pthread_once_t started = PTHREAD_ONCE_INIT;
 static pthread_t worker;
 static board boards[BOARDS];
-static handle **handles;        /* never moved or freed, so a closed handle stays known */
+static handle **handles;        /* a closed handle is kept, so it stays known and its text valid */
 static size_t nhandles;
 static struct { int board; uint32_t source, mask; } queue[QUEUE];
 static int queued;
