@@ -8,13 +8,13 @@
 static struct timer {
     int running, irq, status, swtrig;
     long long unit, period, deadline;
-} timers[256][3];
+} timers[BOARDS][3];
 
 static struct logic {
     int inited, running;
     uint32_t modes;
     uint16_t last;
-} logic[256];
+} logic[BOARDS];
 
 /* Time base 0: microseconds, 1: milliseconds, 2: seconds, in nanoseconds; 0 for any other. */
 static long long unit_of(uint8_t base)

@@ -7,7 +7,6 @@
 #include <string.h>
 #include <time.h>
 
-#define BOARDS 256
 #define QUEUE 64
 
 void (*stub_tick)(int index, long long now);

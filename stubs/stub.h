@@ -8,6 +8,7 @@
 #include <stdint.h>
 
 #define EXPORT __attribute__((visibility("default")))
+#define BOARDS 256              /* board indexes a byte can name */
 
 enum { E_HANDLE = -1, E_RANGE = -2, E_MEMORY = -3, E_STOPPED = -4 };
 
