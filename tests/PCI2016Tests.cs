@@ -14,6 +14,8 @@ public class PCI2016Tests
         board.SetDigitalOutputMemoryOff();
         Assert.NotEqual(0, board.Set1DigitalOutputOff(0));
         Assert.Equal("digital output memory is off", board.GetLastError());
+        Assert.Equal(0, board.CloseBoard());
+        Assert.NotEqual(0, board.SetDigitalOutputMemoryOn());
     }
 
     [Fact]

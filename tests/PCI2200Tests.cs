@@ -16,6 +16,8 @@ public class PCI2200Tests
         Console.SetOut(console);
         Assert.Null(PCI2200.OpenBoard(1));
         Assert.Equal("index not valid", console.ToString().Trim());
+        Assert.Equal(0, board.CloseBoard());
+        Assert.NotEqual(0, board.SetDigitalOutputMemoryOn());
     }
 
     [Fact]

@@ -27,6 +27,8 @@ public class PCIe2200Tests
         Assert.Equal("", board.GetLastError());
         Assert.NotEqual(0, board.Set1DigitalOutputOn(16));
         Assert.Equal("channel or port out of range", board.GetLastError());
+        Assert.Equal(0, board.CloseBoard());
+        Assert.NotEqual(0, board.SetDigitalOutputMemoryOn());
     }
 
     [Fact]

@@ -219,6 +219,7 @@ namespace Set8DigitalOutputs
             this.Name = "Set8DigitalOutputs";
             this.Text = "Set 8 digital outputs";
             this.Load += new System.EventHandler(this.Set8DigitalOutputs_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Set8DigitalOutputs_FormClosed);
             this.GroupBox4.ResumeLayout(false);
             this.GroupBox4.PerformLayout();
             this.GroupBox.ResumeLayout(false);

@@ -51,6 +51,11 @@ namespace Set8DigitalOutputs
             UpdateOutputValues();
         }
 
+        private void Set8DigitalOutputs_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            board?.CloseBoard();
+        }
+
         /// <summary>
         /// Gets the digital output values from the board and updates the corresponding checkboxes.
         /// </summary>

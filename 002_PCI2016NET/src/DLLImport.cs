@@ -27,7 +27,7 @@ namespace PCI2016_NET {
         [DllImport("PCI2016.dll", CallingConvention = CallingConvention.Winapi)]
         public static extern short i_PCI2016_GetBoardInformation(byte b_BoardIndex,
                                                                  UInt32 dw_IdentifierStringSize,
-                                                                 out byte[] pc_Identifier,
+                                                                 [Out] byte[] pc_Identifier,
                                                                  out UInt32 pdw_UINumber,
                                                                  out UInt32 pdw_DeviceNumber,
                                                                  out UInt32 pdw_BusNumber,
@@ -44,7 +44,7 @@ namespace PCI2016_NET {
         public static extern Int16 i_PCI2016_OpenBoardViaIndex(byte b_BoardIndex, out IntPtr ph_DeviceHandle);
 
         [DllImport("PCI2016.dll", CallingConvention = CallingConvention.Winapi)]
-        public static extern Int16 i_PCI2016_OpenBoardViaIdentifier(out byte[] pc_Identifier,
+        public static extern Int16 i_PCI2016_OpenBoardViaIdentifier(byte[] pc_Identifier,
                                                                     out IntPtr ph_DeviceHandle);
 
         /// <summary>

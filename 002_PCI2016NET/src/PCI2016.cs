@@ -68,6 +68,13 @@ namespace PCI2016_NET {
             return pci2016;
         }
 
+        public int CloseBoard() {
+            int retVal = DllImport.i_PCI2016_CloseBoard(this.handle);
+            this.index = -1;
+            this.handle = IntPtr.Zero;
+            return retVal;
+        }
+
         public static int GetBoardCount() {
             int retVal;
             byte boardCount = 0;
@@ -88,7 +95,7 @@ namespace PCI2016_NET {
         }
 
         protected virtual void OndummyEventReceived() {
-            if (dummyEventReceived != null) dummyEventReceived(this);
+            dummyEventReceived?.Invoke(this);
         }
 
         /// <summary>

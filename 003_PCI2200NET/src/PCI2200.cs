@@ -77,9 +77,8 @@ namespace PCI2200_NET
             handle = IntPtr.Zero;
         }
         /// <summary>
-        /// The board is closed only here, when the garbage collector finalizes the object. This
-        /// runs on the finalizer thread at an unpredictable time, so the handle stays open for as
-        /// long as the wrapper is reachable.
+        /// Unless CloseBoard has closed it, the board is closed here, when the garbage collector
+        /// finalizes the object. This runs on the finalizer thread at an unpredictable time.
         /// </summary>
         ~PCI2200()
         {
@@ -119,6 +118,13 @@ namespace PCI2200_NET
             // place an instance is created, so every returned object carries a handle the driver
             // has already opened.
             return new PCI2200 { index = index, handle = board };
+        }
+        public int CloseBoard()
+        {
+            int ret = DllImport.i_PCI2200_CloseBoard(handle);
+            index = -1;
+            handle = IntPtr.Zero;
+            return ret;
         }
         public static int GetBoardNumber()
         {

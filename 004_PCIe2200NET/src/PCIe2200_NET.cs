@@ -161,6 +161,16 @@ namespace PCIe2200_NET
 
             return instance;
         }
+
+        public int CloseBoard()
+        {
+            int returnValue = DllImport.i_PCIe2200_CloseBoard(handle);
+
+            index = -1;
+            handle = IntPtr.Zero;
+
+            return returnValue;
+        }
         
         /// <summary>
         /// Returns -1 when the native call reports any non-zero status, otherwise the count, which
@@ -598,7 +608,7 @@ namespace PCIe2200_NET
         [System.Runtime.InteropServices.DllImport("PCIe2200.dll")]
         public static extern Int16 i_PCIe2200_GetBoardInformation(Byte b_BoardIndex,
                UInt32 dw_IdentifierStringSize,
-               out Byte[] pc_Identifier,
+               [Out] Byte[] pc_Identifier,
                out UInt32 pdw_UINumber,
                out UInt32 pdw_DeviceNumber,
                out UInt32 pdw_BusNumber,
@@ -613,7 +623,7 @@ namespace PCIe2200_NET
             out IntPtr ph_DeviceHandle);
 
         [System.Runtime.InteropServices.DllImport("PCIe2200.dll")]
-        public static extern Int16 i_PCIe2200_OpenBoardViaIdentifier(out Byte[] pc_Identifier,
+        public static extern Int16 i_PCIe2200_OpenBoardViaIdentifier(Byte[] pc_Identifier,
                out IntPtr ph_DeviceHandle);
 
         [System.Runtime.InteropServices.DllImport("PCIe2200.dll")]
