@@ -85,13 +85,12 @@ namespace PCI2016_NET {
                 return -1;
             }
 
-            return (int)boardCount;
+            return boardCount;
         }
 
         public string GetLastError() {
             // The text belongs to the driver and is copied into a managed string here.
-            IntPtr pointer = DllImport.pc_PCI2016_GetLastError(this.handle);
-            return Marshal.PtrToStringAnsi(pointer);
+            return Marshal.PtrToStringAnsi(DllImport.pc_PCI2016_GetLastError(this.handle));
         }
 
         protected virtual void OndummyEventReceived() {

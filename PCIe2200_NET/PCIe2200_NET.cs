@@ -186,7 +186,7 @@ namespace PCIe2200_NET
             if (returnValue != 0)
                 return -1;
             else
-                return (int)numberOfBoards;
+                return numberOfBoards;
         }
 
         /// <summary>
@@ -273,34 +273,22 @@ namespace PCIe2200_NET
         /// </summary>
         public int Read1DigitalInput(Byte channel, out Byte value)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Read1DigitalInput(handle, channel, out value);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Read1DigitalInput(handle, channel, out value);
         }
 
         public int Read4DigitalInputs(Byte port, out Byte value)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Read4DigitalInputs(handle, port, out value);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Read4DigitalInputs(handle, port, out value);
         }
 
         public int Read8DigitalInputs(Byte port, out Byte value)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Read8DigitalInputs(handle, port, out value);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Read8DigitalInputs(handle, port, out value);
         }
 
         public int Read16DigitalInputs(out UInt16 value)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Read16DigitalInputs(handle, out value);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Read16DigitalInputs(handle, out value);
         }
         #endregion Digital input functions
 
@@ -312,114 +300,72 @@ namespace PCIe2200_NET
         /// </summary>
         public int SetDigitalOutputMemoryOn()
         {
-            int functionValue =
-                DllImport.i_PCIe2200_SetDigitalOutputMemoryOn(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_SetDigitalOutputMemoryOn(handle);
         }
 
         public int SetDigitalOutputMemoryOff()
         {
-            int functionValue =
-                DllImport.i_PCIe2200_SetDigitalOutputMemoryOff(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_SetDigitalOutputMemoryOff(handle);
         }
 
         public int Set1DigitalOutputOn(Byte channel)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set1DigitalOutputOn(handle, channel);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set1DigitalOutputOn(handle, channel);
         }
 
         public int Set1DigitalOutputOff(Byte channel)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set1DigitalOutputOff(handle, channel);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set1DigitalOutputOff(handle, channel);
         }
 
         public int Set4DigitalOutputsOn(Byte port, Byte mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set4DigitalOutputsOn(handle, port, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set4DigitalOutputsOn(handle, port, mask);
         }
 
         public int Set4DigitalOutputsOff(Byte port, Byte mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set4DigitalOutputsOff(handle, port, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set4DigitalOutputsOff(handle, port, mask);
         }
 
         public int Set8DigitalOutputsOn(Byte port, Byte mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set8DigitalOutputsOn(handle, port, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set8DigitalOutputsOn(handle, port, mask);
         }
 
         public int Set8DigitalOutputsOff(Byte port, Byte mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set8DigitalOutputsOff(handle, port, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set8DigitalOutputsOff(handle, port, mask);
         }
 
         public int Set16DigitalOutputsOn(UInt16 mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set16DigitalOutputsOn(handle, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set16DigitalOutputsOn(handle, mask);
         }
 
         public int Set16DigitalOutputsOff(UInt16 mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Set16DigitalOutputsOff(handle, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Set16DigitalOutputsOff(handle, mask);
         }
 
         public int SetAllDigitalOutputs(UInt16 mask)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_SetAllDigitalOutputs(handle, mask);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_SetAllDigitalOutputs(handle, mask);
         }
 
         public int Get1DigitalOutputStatus(Byte channel, out Byte status)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Get1DigitalOutputStatus(handle, channel, out status);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Get1DigitalOutputStatus(handle, channel, out status);
         }
 
         public int Get8DigitalOutputsStatus(Byte port, out Byte status)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Get8DigitalOutputsStatus(handle, port, out status);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Get8DigitalOutputsStatus(handle, port, out status);
         }
 
         public int Get16DigitalOutputsStatus(out UInt16 status)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_Get16DigitalOutputsStatus(handle, out status);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_Get16DigitalOutputsStatus(handle, out status);
         }
         #endregion Digital output functions
 
@@ -434,24 +380,18 @@ namespace PCIe2200_NET
                                              UInt16 reloadValue,
                                              Byte interruptFlag)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_InitAndStartTimer(handle,
-                                                               timerNbr,
-                                                               timeBase,
-                                                               reloadValue,
-                                                               interruptFlag);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_InitAndStartTimer(handle,
+                                                          timerNbr,
+                                                          timeBase,
+                                                          reloadValue,
+                                                          interruptFlag);
         }
 
         public int ReadTimerValue(byte timerNbr, out ushort value)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_ReadTimerValue(handle,
-                                                            timerNbr,
-                                                            out value);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_ReadTimerValue(handle,
+                                                       timerNbr,
+                                                       out value);
         }
 
         public int ReadTimerStatus(byte timerNbr,
@@ -459,30 +399,21 @@ namespace PCIe2200_NET
                                     out byte softwareTriggerStatus,
                                     out ushort timerValue)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_ReadTimerStatus(handle,
-                                                             timerNbr,
-                                                             out timerStatus,
-                                                             out softwareTriggerStatus,
-                                                             out timerValue);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_ReadTimerStatus(handle,
+                                                        timerNbr,
+                                                        out timerStatus,
+                                                        out softwareTriggerStatus,
+                                                        out timerValue);
         }
 
         public int StopAndReleaseTimer(byte timerNbr)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_StopAndReleaseTimer(handle, timerNbr);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_StopAndReleaseTimer(handle, timerNbr);
         }
 
         public int TriggerTimer(byte timerNbr)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_TriggerTimer(handle, timerNbr);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_TriggerTimer(handle, timerNbr);
         }
         #endregion 16 bit timer
 
@@ -495,50 +426,35 @@ namespace PCIe2200_NET
                                                   ushort reloadValue,
                                                   byte interruptFlag)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_InitAndStartWatchdog(handle,
-                    timeBase,
-                    reloadValue,
-                    interruptFlag);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_InitAndStartWatchdog(handle,
+                                                             timeBase,
+                                                             reloadValue,
+                                                             interruptFlag);
         }
 
         public int StopAndReleaseWatchdog()
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_StopAndReleaseWatchdog(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_StopAndReleaseWatchdog(handle);
         }
 
         public int ReadWatchdogValue(out ushort value)
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_ReadWatchdogValue(handle, out value);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_ReadWatchdogValue(handle, out value);
         }
 
         public int ReadWatchdogStatus(out byte watchdogStatus,
                                            out byte softwareTriggerStatus,
                                            out ushort watchdogValue)
         {
-            int functionValue =
-                DllImport.i_PCIe2200_ReadWatchdogStatus(handle,
-                                                                out watchdogStatus,
-                                                                out softwareTriggerStatus,
-                                                                out watchdogValue);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_ReadWatchdogStatus(handle,
+                                                           out watchdogStatus,
+                                                           out softwareTriggerStatus,
+                                                           out watchdogValue);
         }
 
         public int TriggerWatchdog()
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_TriggerWatchdog(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_TriggerWatchdog(handle);
         }
 
         #endregion 16 bit watchdog
@@ -552,28 +468,19 @@ namespace PCIe2200_NET
         public int InitDigitalInputEventLogic(uint digitalInputMode1,
                                                 uint digitalInputMode2)
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_InitDigitalInputEventLogic(handle,
-                                                                    digitalInputMode1,
-                                                                    digitalInputMode2);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_InitDigitalInputEventLogic(handle,
+                                                                   digitalInputMode1,
+                                                                   digitalInputMode2);
         }
 
         public int StartDigitalInputEventLogic()
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_StartDigitalInputEventLogic(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_StartDigitalInputEventLogic(handle);
         }
 
         public int StopDigitalInputEventLogic()
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_StopDigitalInputEventLogic(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_StopDigitalInputEventLogic(handle);
         }
 
         /// <summary>
@@ -581,10 +488,7 @@ namespace PCIe2200_NET
         /// </summary>
         public int ReleaseDigitalInputEventLogic()
         {
-            int functionValue = 
-                DllImport.i_PCIe2200_ReleaseDigitalInputEventLogic(handle);
-
-            return functionValue;
+            return DllImport.i_PCIe2200_ReleaseDigitalInputEventLogic(handle);
         }
         
         #endregion Digital input event logic
