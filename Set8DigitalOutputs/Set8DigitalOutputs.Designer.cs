@@ -7,7 +7,7 @@ namespace Set8DigitalOutputs
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        internal System.Windows.Forms.GroupBox GroupBox4;
+        internal System.Windows.Forms.GroupBox outputsGroupBox;
         internal System.Windows.Forms.CheckBox output7CheckBox;
         internal System.Windows.Forms.CheckBox output6CheckBox;
         internal System.Windows.Forms.CheckBox output5CheckBox;
@@ -42,7 +42,7 @@ namespace Set8DigitalOutputs
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Set8DigitalOutputs));
-            this.GroupBox4 = new System.Windows.Forms.GroupBox();
+            this.outputsGroupBox = new System.Windows.Forms.GroupBox();
             this.output7CheckBox = new System.Windows.Forms.CheckBox();
             this.output6CheckBox = new System.Windows.Forms.CheckBox();
             this.output5CheckBox = new System.Windows.Forms.CheckBox();
@@ -54,27 +54,27 @@ namespace Set8DigitalOutputs
             this.outputMemoryCheckBox = new System.Windows.Forms.CheckBox();
             this.GroupBox = new System.Windows.Forms.GroupBox();
             this.Label1 = new System.Windows.Forms.Label();
-            this.GroupBox4.SuspendLayout();
+            this.outputsGroupBox.SuspendLayout();
             this.GroupBox.SuspendLayout();
             this.SuspendLayout();
             // 
-            // GroupBox4
+            // outputsGroupBox
             // 
-            this.GroupBox4.Controls.Add(this.output7CheckBox);
-            this.GroupBox4.Controls.Add(this.output6CheckBox);
-            this.GroupBox4.Controls.Add(this.output5CheckBox);
-            this.GroupBox4.Controls.Add(this.output4CheckBox);
-            this.GroupBox4.Controls.Add(this.output3CheckBox);
-            this.GroupBox4.Controls.Add(this.output2CheckBox);
-            this.GroupBox4.Controls.Add(this.output1CheckBox);
-            this.GroupBox4.Controls.Add(this.output0CheckBox);
-            this.GroupBox4.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-            this.GroupBox4.Location = new System.Drawing.Point(12, 89);
-            this.GroupBox4.Name = "GroupBox4";
-            this.GroupBox4.Size = new System.Drawing.Size(554, 75);
-            this.GroupBox4.TabIndex = 39;
-            this.GroupBox4.TabStop = false;
-            this.GroupBox4.Text = "Outputs";
+            this.outputsGroupBox.Controls.Add(this.output7CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output6CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output5CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output4CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output3CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output2CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output1CheckBox);
+            this.outputsGroupBox.Controls.Add(this.output0CheckBox);
+            this.outputsGroupBox.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+            this.outputsGroupBox.Location = new System.Drawing.Point(12, 89);
+            this.outputsGroupBox.Name = "outputsGroupBox";
+            this.outputsGroupBox.Size = new System.Drawing.Size(554, 75);
+            this.outputsGroupBox.TabIndex = 39;
+            this.outputsGroupBox.TabStop = false;
+            this.outputsGroupBox.Text = "Outputs";
             // 
             // output7CheckBox
             // 
@@ -212,7 +212,7 @@ namespace Set8DigitalOutputs
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(579, 172);
-            this.Controls.Add(this.GroupBox4);
+            this.Controls.Add(this.outputsGroupBox);
             this.Controls.Add(this.outputMemoryCheckBox);
             this.Controls.Add(this.GroupBox);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
@@ -220,8 +220,8 @@ namespace Set8DigitalOutputs
             this.Text = "Set 8 digital outputs";
             this.Load += new System.EventHandler(this.Set8DigitalOutputs_Load);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Set8DigitalOutputs_FormClosed);
-            this.GroupBox4.ResumeLayout(false);
-            this.GroupBox4.PerformLayout();
+            this.outputsGroupBox.ResumeLayout(false);
+            this.outputsGroupBox.PerformLayout();
             this.GroupBox.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

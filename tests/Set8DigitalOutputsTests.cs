@@ -28,7 +28,7 @@ public class Set8DigitalOutputsTests : IDisposable
         return status;
     }
 
-    bool[] Boxes() => form.GroupBox4.Controls.Cast<CheckBox>().OrderBy(box => box.Text).Select(box => box.Checked).ToArray();
+    bool[] Boxes() => form.outputsGroupBox.Controls.Cast<CheckBox>().OrderBy(box => box.Text).Select(box => box.Checked).ToArray();
 
     [Fact]
     public void StartShowsPort0AndSwitchesOutputMemoryOff()
